@@ -1,5 +1,4 @@
 using Pretty;
-using SimpleTcp;
 using System;
 using System.IO;
 using System.Reflection;

@@ -18,7 +18,7 @@ namespace TimeXServerV._1._0._0.View
         private List<GrundeClass> grundes = new List<GrundeClass>();
         public PageGrunde(double Size)
         {
-            grundes = db.SelectAllGrund();
+            grundes = db.SelectAllGrunde();
             InitializeComponent();
             size = Size - 110;
         }
@@ -43,7 +43,7 @@ namespace TimeXServerV._1._0._0.View
 
         public void RefreshGridTablePersonal()
         {
-            GrundeDataTable.ItemsSource = db.SelectAllGrund();
+            GrundeDataTable.ItemsSource = db.SelectAllGrunde();
         }
 
         private void AddGrundeClick(object sender, RoutedEventArgs e)

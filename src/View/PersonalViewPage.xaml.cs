@@ -1,7 +1,4 @@
 using BarcodeLib;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
 using Newtonsoft.Json;
 using PdfSharp.Pdf;
 using Pretty;
