@@ -132,6 +132,10 @@ namespace TimeXServerV._1._0._0
 
         public List<GroupeClass> SelectAllGroupe() => Query<GroupeClass>("SELECT id, name FROM groupe ORDER BY id");
 
+        public void AddGroupe(string name) => Execute("INSERT INTO groupe (name) VALUES (?)", name);
+
+        public void DeleteGroupe(string id) => Execute("DELETE FROM groupe WHERE id = ?", id);
+
         public void AddReports(string kundenID, string year, string month) => Execute("INSERT INTO reports (kundenID, year, month) VALUES (?, ?, ?)", kundenID, year, month);
 
         /// <summary>The employee's reports; null when there are none.</summary>

@@ -152,6 +152,15 @@ namespace TimeXServerV.Tests
         }
 
         [Fact]
+        public void Groupe_AreAddedAndDeleted()
+        {
+            db.AddGroupe("Groupe1");
+            db.AddGroupe("Groupe2");
+            db.DeleteGroupe(db.SelectAllGroupe()[0].id);
+            Assert.Equal(new[] { "Groupe2" }, db.SelectAllGroupe().Select(g => g.name));
+        }
+
+        [Fact]
         public void Reports_AreMadePerMonthAndSavedWithTheirSheet()
         {
             Assert.Null(db.SelectAllReportByKundenID("1"));

@@ -266,9 +266,8 @@ namespace TimeXServerV._1._0._0.Modals
                     workDayStatuses.Add(new WorkDayStatus(date.ToString("dd"), date.ToString("dddd"), start, end, ArbeiteBruot.ToString(@"hh\:mm"),TotalInHours.ToString(@"hh\:mm"), "", ""));
 
                     // These labels are rewritten on every day that has logs, so the last such day
-                    // leaves the month's totals. "hh" drops whole days, so 170 hours show as
-                    // 02:00.
-                    StudenProMonthWork.Text = total.ToString(@"hh\:mm");
+                    // leaves the month's totals, in whole hours and minutes, e.g. 170:00.
+                    StudenProMonthWork.Text = ((int)total.TotalHours).ToString() + ":" + total.Minutes.ToString("00");
 
                     string totalStudenProMonthWork = total.ToString(@"hh\:mm");
 
@@ -518,11 +517,10 @@ namespace TimeXServerV._1._0._0.Modals
                 Debug.WriteLine("Default = "+oldGrunde);
                 Debug.WriteLine("Selected = "+selectedGrunde);
                 // Moving from empty to "Urlaub" adds a vacation day, and from empty to any other
-                // value adds a missed day. Choosing the empty entry itself also lands in the
-                // missed-day branch.
+                // non-empty value adds a missed day.
                 if (string.IsNullOrEmpty(oldGrunde))
                 {
-                    if(selectedGrunde != "Urlaub")
+                    if(!string.IsNullOrEmpty(selectedGrunde) && selectedGrunde != "Urlaub")
                     {
                         dayMiss++;
                         TagenDontWork.Text = dayMiss.ToString();
@@ -564,12 +562,6 @@ namespace TimeXServerV._1._0._0.Modals
                             dayMiss--;
                             TagenDontWork.Text = dayMiss.ToString();
                             Debug.WriteLine("Im Here 2");
-                        }
-                        else
-                        {
-                            dayMiss--;
-                            TagenDontWork.Text = dayMiss.ToString();
-                            Debug.WriteLine("Im Here 3");
                         }
 
                        

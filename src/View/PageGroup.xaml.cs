@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Net.Http;
@@ -25,10 +26,22 @@ namespace TimeXServerV._1._0._0.View
 
         private void AddGroupeClick(object sender, RoutedEventArgs e)
         {
+            Random rnd = new Random();
+            int X = rnd.Next(0, 10000);
+            db.AddGroupe("Groupe" + X.ToString());
+            RefreshGridTablePersonal();
         }
 
         private void DeleteGroupeClick(object sender, RoutedEventArgs e)
         {
+            GroupeClass grr = (GroupeClass)ClientsDataTable.SelectedItem;
+            if (grr == null)
+            {
+                MainWindow.ToastMessageError("Feld nicht ausgewählt");
+                return;
+            }
+            db.DeleteGroupe(grr.id);
+            RefreshGridTablePersonal();
         }
 
 

@@ -60,8 +60,12 @@ namespace TimeXServerV._1._0._0.View
 
         private void DeleteGrundeClick(object sender, RoutedEventArgs e)
         {
-            // With no row selected SelectedItem is null and reading id throws.
             GrundeClass grr = (GrundeClass)GrundeDataTable.SelectedItem;
+            if (grr == null)
+            {
+                MainWindow.ToastMessageError("Feld nicht ausgewählt");
+                return;
+            }
             db.DeleteGrunde(grr.id);
             RefreshGridTablePersonal();
         }

@@ -155,7 +155,7 @@ namespace TimeXServerV._1._0._0.View
                 // DefaultUrlaub is passed for both vacation arguments, so a new employee starts
                 // with remaining vacation equal to the yearly allowance; the LeftUrlaub box is not
                 // read here.
-                string CheckAddUser = data.AddNewKunden(Name, Surname, CardID,FileNameToLocation,Proffesion, "False", HourDayW, HourMonthW, FirstDayOfWork, LastDayOfWork, DefaultUrlaub,DefaultUrlaub, pausetime);
+                string CheckAddUser = data.AddNewKunden(Name, Surname, CardID,FileNameToLocation,Proffesion, "false", HourDayW, HourMonthW, FirstDayOfWork, LastDayOfWork, DefaultUrlaub,DefaultUrlaub, pausetime);
                 if (CheckAddUser == "true")
                 {
 

@@ -129,7 +129,8 @@ namespace TimeXServerV._1._0._0.View
                         }
                         if (Args[0] == "Month")
                         {
-
+                            DateTime firstDay = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+                            printDocument.PrintAllLogsKundenDateRange(ID, firstDay.ToString("yyyy-MM-dd"), firstDay.AddMonths(1).AddDays(-1).ToString("yyyy-MM-dd"));
                         }
                         if (Args[0] == "Year")
                         {
