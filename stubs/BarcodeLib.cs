@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 
 namespace BarcodeLib
 {
@@ -41,9 +42,7 @@ namespace BarcodeLib
                     widths.Add(element == 'w' ? WideWidth : 1);
             }
 
-            int units = 0;
-            widths.ForEach(w => units += w);
-            float unitWidth = (float)width / units;
+            float unitWidth = (float)width / widths.Sum();
             var image = new Bitmap(width, height);
             using (Graphics graphics = Graphics.FromImage(image))
             using (var brush = new SolidBrush(foreColor))
