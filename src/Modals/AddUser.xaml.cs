@@ -101,7 +101,7 @@ namespace TimeXServerV._1._0._0.Modals
                     var f = (Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "TIMEXServer\\Bilder"));
                     var psi = new System.Diagnostics.ProcessStartInfo("net", "share MyNewShare=\"" + f + "\"");
                     psi.CreateNoWindow = true;
-                    System.Diagnostics.Process.Start(psi);
+                    System.Diagnostics.Process.Start(psi)?.Dispose();
                 }
               
             }
@@ -136,7 +136,7 @@ namespace TimeXServerV._1._0._0.Modals
             string Filepath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
             // The card ID is prefixed to the file name with no separator. For example, card "123"
             // and "me.png" give Documents\TIMEXServer\Bilder\123me.png.
-            destinationPath = string.Format(Filepath + "\\TIMEXServer\\Bilder\\" + cardID + filename);
+            destinationPath = Filepath + "\\TIMEXServer\\Bilder\\" + cardID + filename;
             return destinationPath;
         }
     }

@@ -56,9 +56,10 @@ namespace TimeXServerV._1._0._0.Modals
 
             BitmapImage bitmap = new BitmapImage();
             bitmap.BeginInit();
-            // user.foto must be an absolute URI or a rooted path such as "C:\...". A relative path
-            // or an empty string throws when the Uri is built.
-            bitmap.UriSource = new Uri(imageLocation, UriKind.Absolute);
+            // user.foto is an absolute URI or a rooted path such as "C:\...". A relative path or
+            // an empty string shows the placeholder.
+            Uri photo;
+            bitmap.UriSource = Uri.TryCreate(imageLocation, UriKind.Absolute, out photo) ? photo : new Uri(this.imageLocation);
             bitmap.EndInit();
             KundenFoto.Source = bitmap;
         }
@@ -119,10 +120,10 @@ namespace TimeXServerV._1._0._0.Modals
             if (KundenFoto.Source != null)
             {
                 Console.WriteLine("PATH FILE = " + filepath);
-                // An empty path or the placeholder URI keeps the original photo value. Any other
-                // path is copied, including an unchanged stored one, and the copy is named after
-                // the card ID currently in the field.
-                if (string.IsNullOrEmpty(filepath) || filepath == imageLocation)
+                // An empty path, the placeholder URI or the unchanged stored one keeps the original
+                // photo value. Any other path is copied, and the copy is named after the card ID
+                // currently in the field.
+                if (string.IsNullOrEmpty(filepath) || filepath == imageLocation || filepath == defaultImage)
                 {
                     imagePATH = defaultImage;
                 }
@@ -168,7 +169,7 @@ namespace TimeXServerV._1._0._0.Modals
             string Filepath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
             // The destination is Documents\TIMEXServer\Bilder\ plus card ID plus file name, with
             // no separator. Card "7" and "a.png" give "7a.png".
-            destinationPath = string.Format(Filepath + "\\TIMEXServer\\Bilder\\" + cardID + filename);
+            destinationPath = Filepath + "\\TIMEXServer\\Bilder\\" + cardID + filename;
             return destinationPath;
         }
     }

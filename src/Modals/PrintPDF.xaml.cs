@@ -277,9 +277,9 @@ namespace TimeXServerV._1._0._0.Modals
 
                     WorkingHourMonth = total;
 
-                    // Minutes are not zero-padded, so 5 h 5 min shows as "5:5"; an overtime
-                    // balance shows negative parts.
-                    StudenDifferent.Text = ((int)tsresult.TotalHours).ToString() + ":" + tsresult.Minutes.ToString();
+                    // Hours still to work, with zero-padded minutes; overtime shows as a negative
+                    // balance, e.g. -5:05.
+                    StudenDifferent.Text = (tsresult < TimeSpan.Zero ? "-" : "") + ((int)tsresult.Duration().TotalHours).ToString() + ":" + tsresult.Duration().Minutes.ToString("00");
                 }
 
             }
@@ -439,13 +439,12 @@ namespace TimeXServerV._1._0._0.Modals
 
             Window parentWindow = System.Windows.Application.Current.MainWindow;
             // The print dialog is shown with this window set as MainWindow so that it takes this
-            // window as its owner; the old MainWindow is put back before printing.
+            // window as its owner; the old MainWindow is put back once the dialog closes.
             System.Windows.Application.Current.MainWindow = this;
-            if ((bool)Printdlg.ShowDialog().GetValueOrDefault())
+            bool print = (bool)Printdlg.ShowDialog().GetValueOrDefault();
+            System.Windows.Application.Current.MainWindow = parentWindow;
+            if (print)
             {
-                System.Windows.Application.Current.MainWindow = parentWindow;
-                // The previous MainWindow is restored only when the dialog is confirmed; after a
-                // cancel this window stays the application's MainWindow.
                 Printdlg.PrintVisual(this, "Certificate");
 
             }

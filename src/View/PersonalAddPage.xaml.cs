@@ -126,19 +126,17 @@ namespace TimeXServerV._1._0._0.View
             if (KundenFoto.Source != null) {
                 Console.WriteLine(filepath);
 
-                // Relative path, resolved against the current working directory, while the copy
-                // target is built from the assembly folder; both point to the same place only when
-                // these two directories match.
-                Directory.CreateDirectory("Data/Bilder/Kunden/");
+                // The folder that GetDestinationPath copies into, below the program's folder.
+                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(GetDestinationPath("", null, "")));
                 
             }
 
-            // With no photo picked, the pack URI of the placeholder is stored in the record
-            // instead of a file path.
-            if (!string.IsNullOrEmpty(filepath))
+            // With no photo picked, or a card ID that is taken, the pack URI of the placeholder is
+            // used instead of a file path, so the photo of the employee who holds that card ID stays.
+            if (!string.IsNullOrEmpty(filepath) && data.SelectKundenCS(CardID) == null)
             {
-                // The photo is copied before validation, so a rejected or duplicate save can still
-                // leave a file in the image folder.
+                // The photo is copied before validation, so a rejected save can still leave a file
+                // in the image folder.
                 FileNameToLocation = CopyImageToFolder(filepath, CardID);
             }
             else
@@ -206,7 +204,7 @@ namespace TimeXServerV._1._0._0.View
         static string GetDestinationPath(string filename, string foldername, string cardID) {
 
             string workingDirectory = System.IO.Path.Combine((System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)));
-            return (String.Format(workingDirectory + "\\Data\\Bilder\\Kunden\\" + cardID+filename));
+            return (workingDirectory + "\\Data\\Bilder\\Kunden\\" + cardID+filename);
         }
 
         /// <summary>

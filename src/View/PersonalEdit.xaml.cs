@@ -49,8 +49,8 @@ namespace TimeXServerV._1._0._0.View
         }
 
         /// <summary>
-        /// filepath starts as the stored photo value, so saving without picking a new photo goes
-        /// through CopyImageToFolder with that value.
+        /// filepath starts as the stored photo value, so saving without picking a new photo keeps
+        /// that value.
         /// </summary>
         private void LoadAllDataToFields()
         {
@@ -75,14 +75,15 @@ namespace TimeXServerV._1._0._0.View
 
         }
         /// <summary>
-        /// The stored photo value must be an absolute URI or rooted path; the Uri constructor
-        /// throws on a relative one.
+        /// The stored photo value is an absolute URI or rooted path; an empty or relative one
+        /// shows the placeholder.
         /// </summary>
         private void LoadDefaultImageKunden(string imageLocation)
         {
             BitmapImage bi3 = new BitmapImage();
             bi3.BeginInit();
-            bi3.UriSource = new Uri(imageLocation, UriKind.Absolute);
+            Uri photo;
+            bi3.UriSource = Uri.TryCreate(imageLocation, UriKind.Absolute, out photo) ? photo : new Uri(this.imageLocation);
             bi3.EndInit();
 
             KundenFoto.Source = bi3;
@@ -145,17 +146,19 @@ namespace TimeXServerV._1._0._0.View
             String pausetime = this.PauseTime.Text;
 
 
-            if (!Directory.Exists("Data/Bilder/Kunden"))
+            // The folder that GetDestinationPath copies into, below the program's folder.
+            string picturesFolder = System.IO.Path.GetDirectoryName(GetDestinationPath("", null, ""));
+            if (!Directory.Exists(picturesFolder))
             {
-                Directory.CreateDirectory("Data/Bilder/Kunden");
+                Directory.CreateDirectory(picturesFolder);
             }
 
             if (KundenFoto.Source != null)
             {
              Console.WriteLine("PATH FILE = "+filepath);
-                // Only when no photo is set, or the placeholder URI was kept, is the value loaded
-                // from the record reused.
-                if (string.IsNullOrEmpty(filepath) || filepath == imageLocation) //JEŻELI NIE WYBIERZE ŻADNEGO ZDJĘCIA TO BĘDZIE WYBIERANE DOMYŚLNE ZDJĘCIE
+                // When no photo is set, the placeholder URI or the stored photo was kept, the value
+                // loaded from the record is reused.
+                if (string.IsNullOrEmpty(filepath) || filepath == imageLocation || filepath == defaultImage) //JEŻELI NIE WYBIERZE ŻADNEGO ZDJĘCIA TO BĘDZIE WYBIERANE DOMYŚLNE ZDJĘCIE
                 {
                     FileNameToLocation = defaultImage;
 
@@ -163,8 +166,6 @@ namespace TimeXServerV._1._0._0.View
                 else //JEŻELI WYBIORĘ INNE ZDJĘCIE NIŻ DOMYŚLNE NP DO BAZY WPISZE ŚCIEŻKĘ KATALOG.ZDJĘCIE WYBRANE, A NA SAMO ZDJĘCIE WPISZE CARDID
                 {
 
-                    // A stored path that is already in the image folder gets copied again with the
-                    // card ID prefixed once more, e.g. 123photo.png becomes 123123photo.png.
                     FileNameToLocation = CopyImageToFolder(filepath, CardID);
 
                 }
@@ -177,7 +178,7 @@ namespace TimeXServerV._1._0._0.View
             
 
             string CheckRegisterCustomer = db.UpdateKunden(Name, Surname, FileNameToLocation, CardID, Proffesion, this.currentUser.id, HourDayW, HourMonthW, FirstDayOfWork, LastDayOfWork, LeftUrlaub, DefaultUrlaub, pausetime);
-            // On any result other than "true" the page stays open and shows no message.
+            // On any result other than "true" the page stays open and says so.
             if (CheckRegisterCustomer == "true")
             {
                 
@@ -186,6 +187,10 @@ namespace TimeXServerV._1._0._0.View
                 this.Content = new Personal(SizeW);
                 MainWindow.ToastMessageSuccess("Kunden update");
 
+            }
+            else
+            {
+                MainWindow.ToastMessageError("Kunden update fehlgeschlagen");
             }
         }
         private void NumberValidationTextBox(object sender, TextCompositionEventArgs e)
@@ -239,14 +244,13 @@ namespace TimeXServerV._1._0._0.View
      static string GetDestinationPath(string filename, string foldername, string cardID) {
 
             string workingDirectory = System.IO.Path.Combine((System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)));
-            return (String.Format(workingDirectory + "\\Data\\Bilder\\Kunden\\" + cardID + filename));
+            return (workingDirectory + "\\Data\\Bilder\\Kunden\\" + cardID + filename);
         }
 
 
         /// <summary>
-        /// Starts on the first day of the start month. The date is advanced before AddReports, so
-        /// each report is named after the following month: for January to March, reports are
-        /// written for February, March and April.
+        /// Starts on the first day of the start month and adds a report for each month up to
+        /// endDate: for January to March, reports are written for January, February and March.
         /// </summary>
         private void LoopMonths(DateTime startDate, DateTime endDate, string Year, string KundenID)
         {
@@ -255,8 +259,8 @@ namespace TimeXServerV._1._0._0.View
             for (DateTime date = startDate.Date.AddDays(1 - startDate.Day); date <= endDate; )
             {
                 Debug.WriteLine($"{date:MMMM}");
-                date = date.AddMonths(1);
                 db.AddReports(KundenID, Year, $"{date:MMMM}");
+                date = date.AddMonths(1);
 
             }
         }

@@ -106,9 +106,10 @@ namespace TimeXServerV._1._0._0.View
         {
             BitmapImage logo = new BitmapImage();
             logo.BeginInit();
-            // The stored photo path must be an absolute URI, either a pack URI or a full file
-            // path, or the Uri constructor throws.
-            logo.UriSource = new Uri(imageLocation, UriKind.Absolute);
+            // The stored photo path is a pack URI or a full file path; an empty or relative one
+            // shows the placeholder.
+            Uri photo;
+            logo.UriSource = Uri.TryCreate(imageLocation, UriKind.Absolute, out photo) ? photo : new Uri(this.imageLocation);
             logo.EndInit();
             KundenFoto.Source = logo;
         }
@@ -182,7 +183,7 @@ namespace TimeXServerV._1._0._0.View
                 Console.WriteLine("PATH FILE = " + filepath);
                 // An unchanged or empty photo path keeps the stored image instead of copying a
                 // file onto itself.
-                if (String.IsNullOrEmpty(filepath) || filepath == imageLocation)
+                if (String.IsNullOrEmpty(filepath) || filepath == imageLocation || filepath == defaultImage)
                 {
                     savingFilePath = defaultImage;
                 }
@@ -206,7 +207,7 @@ namespace TimeXServerV._1._0._0.View
             }
             else
             {
-
+                MainWindow.ToastMessageError("Kunden update fehlgeschlagen");
             }
 
         }
@@ -263,7 +264,7 @@ namespace TimeXServerV._1._0._0.View
             string documentPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
             // The card ID is prefixed directly to the file name, so card "123" with "a.png" gives
             // "...\TIMEXServer\Bilder\123a.png".
-            destination = string.Format(documentPath + "\\TIMEXServer\\Bilder\\" + cardID + filename);
+            destination = documentPath + "\\TIMEXServer\\Bilder\\" + cardID + filename;
 
             return destination;
         }
@@ -296,7 +297,12 @@ namespace TimeXServerV._1._0._0.View
                 BitmapEncoder enc = new PngBitmapEncoder();
                 enc.Frames.Add(BitmapFrame.Create(bitmapsource));
                 enc.Save(outStream);
-                bitmap = new System.Drawing.Bitmap(outStream);
+                // A bitmap read from a stream needs that stream as long as it lives, so a copy
+                // that owns its pixels is returned.
+                using (System.Drawing.Bitmap decoded = new System.Drawing.Bitmap(outStream))
+                {
+                    bitmap = new System.Drawing.Bitmap(decoded);
+                }
             }
             return bitmap;
         }
@@ -311,8 +317,10 @@ namespace TimeXServerV._1._0._0.View
             Barcode barcode = new Barcode();
             // CODE39 accepts only a limited character set, so the card ID must fit it. The 290x120
             // size matches the BarCodeImage element.
-            System.Drawing.Image img = barcode.Encode(BarcodeLib.TYPE.CODE39, Data, System.Drawing.Color.Black, System.Drawing.Color.White, 290, 120);
-            this.BarCodeImage.Source = ConvertImagesToBitmapm(img);
+            using (System.Drawing.Image img = barcode.Encode(BarcodeLib.TYPE.CODE39, Data, System.Drawing.Color.Black, System.Drawing.Color.White, 290, 120))
+            {
+                this.BarCodeImage.Source = ConvertImagesToBitmapm(img);
+            }
         }
         public BitmapImage ConvertImagesToBitmapm(System.Drawing.Image img)
         {
@@ -342,8 +350,10 @@ namespace TimeXServerV._1._0._0.View
             // damaged. The value 30 below is pixels per module.
             QRCodeData ObjQrData = ObjQr.CreateQrCode(Data, QRCodeGenerator.ECCLevel.Q);
             QRCode ObjDrawing = new QRCode(ObjQrData);
-            System.Drawing.Bitmap bitmap = ObjDrawing.GetGraphic(30);
-            QrCodeImage.Source = BitmapToImageSource(bitmap);
+            using (System.Drawing.Bitmap bitmap = ObjDrawing.GetGraphic(30))
+            {
+                QrCodeImage.Source = BitmapToImageSource(bitmap);
+            }
         }
 
 

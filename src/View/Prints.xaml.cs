@@ -51,10 +51,10 @@ namespace TimeXServerV._1._0._0.View
         {
             BitmapImage bitmap = new BitmapImage();
             bitmap.BeginInit();
-            // The photo path must be absolute. A relative path throws UriFormatException, and a
-            // null path throws ArgumentNullException, which stops card building for all later
-            // users.
-            bitmap.UriSource = new Uri(imageLocation, UriKind.Absolute);
+            // The photo path is absolute; an empty or relative one shows the placeholder, so
+            // the cards of all users are built.
+            Uri photo;
+            bitmap.UriSource = Uri.TryCreate(imageLocation, UriKind.Absolute, out photo) ? photo : new Uri("pack://application:,,,/Images/placeholder.png");
             bitmap.EndInit();
             return bitmap;
         }
