@@ -156,8 +156,8 @@ namespace TimeXServerV._1._0._0.View
             if (KundenFoto.Source != null)
             {
              Console.WriteLine("PATH FILE = "+filepath);
-                // When no photo is set, the placeholder URI or the stored photo was kept, the value
-                // loaded from the record is reused.
+                // When no photo is set, or the placeholder URI or the stored photo was kept, the
+                // value loaded from the record is reused.
                 if (string.IsNullOrEmpty(filepath) || filepath == imageLocation || filepath == defaultImage) //JEŻELI NIE WYBIERZE ŻADNEGO ZDJĘCIA TO BĘDZIE WYBIERANE DOMYŚLNE ZDJĘCIE
                 {
                     FileNameToLocation = defaultImage;
